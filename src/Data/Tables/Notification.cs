@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using RestSharp;
+using System.IO;
+using SQLite;
+
+namespace NorveLio.Data.Tables
+{
+    public class Notification
+    {
+        /// <summary>
+        /// SQLite assigns this key on insert, and Delete removes rows by it.
+        /// </summary>
+        [PrimaryKey, AutoIncrement]
+        public int IdNotificacion { get; set; }
+        public int IdCategoria { get; set; }
+        public int Categoria { get; set; }
+        public int CategoriaIdRef { get; set; }
+        public int Titulo { get; set; }
+        public int Detalle { get; set; }
+        public int Descripcion { get; set; }
+        public int Fecha { get; set; }
+        public int Estado { get; set; }
+        private string _rutaBD = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "db_sqlite-net.db");
+        /// <summary>
+        /// Creates the Notification table if absent. BuscaNotificaciones builds one instance per
+        /// match, so this runs once for each match.
+        /// </summary>
+        public Notification()
+        {
+            using (var conn = new SQLiteConnection(_rutaBD))
+            {
+                conn.CreateTable<Notification>();
+            }
+        }
+        public void Insert(Notification dest)
+        {
+            using (var conn = new SQLiteConnection(_rutaBD))
+            {
+                conn.Insert(dest);
+            }
+        }
+        public void Delete(Notification ids)
+        {
+            using (var conn = new SQLiteConnection(_rutaBD))
+            {
+                // Only IdNotificacion is read from the argument.
+                conn.Delete<Notification>(ids.IdNotificacion);
+            }
+        }
+        public void DropTable()
+        {
+            using (var conn = new SQLiteConnection(_rutaBD))
+            {
+                conn.DropTable<Notification>();
+            }
+        }
+        /// <summary>
+        /// Returns copies of the matching rows, or an empty list when nothing matches.
+        /// </summary>
+        public List<Notification> BuscaNotificaciones(string _key)
+        {
+            var _data = new List<Notification>();
+            using (var conn = new SQLiteConnection(_rutaBD))
+            {
+                var _oAviso = from v in conn.Table<Notification>() where v.IdNotificacion.Equals(_key) select v;
+
+                foreach (var _aviso in _oAviso)
+                {
+                    var oCat = new Notification();
+                    oCat.IdNotificacion = _aviso.IdNotificacion;
+                    oCat.IdCategoria = _aviso.IdCategoria;
+                    oCat.Categoria = _aviso.Categoria;
+                    oCat.CategoriaIdRef = _aviso.CategoriaIdRef;
+                    oCat.Titulo = _aviso.Titulo;
+                    oCat.Detalle = _aviso.Detalle;
+                    oCat.Descripcion = _aviso.Descripcion;
+                    oCat.Fecha = _aviso.Fecha;
+                    oCat.Estado = _aviso.Estado;
+                    _data.Add(oCat);
+                }
+            }
+            return _data;
+        }
+    }
+}
