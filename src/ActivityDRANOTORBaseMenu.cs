@@ -16,7 +16,6 @@ using Android.Content;
 using Android.Support.V7.Widget;
 using NorveLio.Models;
 using NorveLio.Classes;
-using NorveLio.Resources;
 
 namespace NorveLio
 {

@@ -13,7 +13,6 @@ using Android.Graphics.Drawables;
 using Android.Support.V4.View;
 using Android.Content.Res;
 using NorveLio.Models;
-using NorveLio.Domain;
 using Android.Graphics;
 using Android.Provider;
 using NorveLio.Classes;

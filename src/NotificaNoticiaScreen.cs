@@ -22,8 +22,6 @@ namespace NorveLio
 	public class NotificaNoticiaScreen : NotificaBase
 	{	
 		private Activity context;	
-		private string sUsuarioHash = string.Empty;
-		private int nIdNotificacion = 0;
 		private string jsonnotificaciones = string.Empty;
 
 		protected override void OnCreate (Bundle savedInstanceState) {
@@ -32,8 +30,6 @@ namespace NorveLio
 			// Kept for Glide, which ties the image request to this activity's lifecycle.
 			context = this;
 			TableItemsNotificaNoticias oNoticia = new TableItemsNotificaNoticias ();
-			// These fields hide the base class members of the same name, so the base class never
-			// sees the values set here.
 			LlamadasWS oWs = new LlamadasWS (sUsuarioHash);
 			// No SetContentView or toolbar setup is done here, so these lookups rely on the base
 			// class having set the layout and action bar.

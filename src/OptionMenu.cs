@@ -92,6 +92,7 @@ namespace NorveLio
 
                 Vars.c_usr = Intent.GetStringExtra("CODIGOUSR");
                 Vars.c_hash = sHashUser;
+                Vars.c_loginobj = loginobj;
             }
             else if (Intent.GetStringExtra("CODIGOUSR") == null)
             {
@@ -107,7 +108,7 @@ namespace NorveLio
                 string key = "loginobj";
                 ConfigVars llave = new ConfigVars();
                 llave = llave.BuscaLlave(key);
-                loginobj = llave.Valor;
+                loginobj = llave.Valor ?? Vars.c_loginobj;
                 
                 key = "codigousr";
                 llave = new ConfigVars();

@@ -11,5 +11,6 @@ namespace NorveLio
         public static string s_IDAppCenter { get; set; } = "APPCENTER_APP_SECRET";
         public static string c_usr { get; set; } = null;
         public static string c_hash { get; set; } = null;
+        public static string c_loginobj { get; set; } = null;
     }
 }

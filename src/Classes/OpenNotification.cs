@@ -41,7 +41,7 @@ namespace NorveLio.Classes
                     openNotification.PutExtra("IDAVISO", idNotificationFind.Categoria_id_ref);
                     openNotification.PutExtra("HASHUSER", codigoCrypt);
                     openNotification.PutExtra("IDNOTIFICACION", idNotificationFind.IdNotificacion);
-                    openNotification.PutExtra("NOTIFICACIONES", jsonNotification);
+                    openNotification.PutExtra("LISTNOTIFICACIONES", jsonNotification);
                     context.StartActivity(openNotification);
                     break;
                 case "2"://NOTICIAS
@@ -49,7 +49,7 @@ namespace NorveLio.Classes
                     openNotification.PutExtra("IDNOTICIA", idNotificationFind.Categoria_id_ref);
                     openNotification.PutExtra("HASHUSER", codigoCrypt);
                     openNotification.PutExtra("IDNOTIFICACION", idNotificationFind.IdNotificacion);
-                    openNotification.PutExtra("NOTIFICACIONES", jsonNotification);
+                    openNotification.PutExtra("LISTNOTIFICACIONES", jsonNotification);
                     context.StartActivity(openNotification);
                     break;
                 case "3"://APUNTES
@@ -57,7 +57,7 @@ namespace NorveLio.Classes
                     openNotification.PutExtra("IDAPUNTE", idNotificationFind.Categoria_id_ref);
                     openNotification.PutExtra("IDNOTIFICACION", idNotificationFind.IdNotificacion);
                     openNotification.PutExtra("HASHUSER", codigoCrypt);
-                    openNotification.PutExtra("NOTIFICACIONES", jsonNotification);
+                    openNotification.PutExtra("LISTNOTIFICACIONES", jsonNotification);
                     context.StartActivity(openNotification);
                     break;
                 case "4"://NOTAS
@@ -65,7 +65,7 @@ namespace NorveLio.Classes
                     openNotification.PutExtra("IDNOTA", idNotificationFind.Categoria_id_ref);
                     openNotification.PutExtra("IDNOTIFICACION", idNotificationFind.IdNotificacion);
                     openNotification.PutExtra("HASHUSER", codigoCrypt);
-                    openNotification.PutExtra("NOTIFICACIONES", jsonNotification);
+                    openNotification.PutExtra("LISTNOTIFICACIONES", jsonNotification);
                     context.StartActivity(openNotification);
                     break;
                 default:

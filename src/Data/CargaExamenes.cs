@@ -89,7 +89,7 @@ namespace NorveLio.Data
                 var outilmen = new Exams()
                 {
                     fecha_exa = tableitem.fecha_exa,
-                    fecha_exa_rep = tableitem.fecha_exa,
+                    fecha_exa_rep = tableitem.fecha_exa_rep,
                     idcurso = tableitem.idcurso,
                     nomdocente = tableitem.nomdocente,
                     sala_exa = tableitem.sala_exa,

@@ -167,7 +167,7 @@ namespace NorveLio.Utilidades
             }
             // The base handler still sees every item, including action_back after the navigation
             // has been started.
-            return base.OptionsItemMenuSelected(item);
+            return base.OnOptionsItemSelected(item);
         }
     }
 }
