@@ -122,10 +122,7 @@ namespace NorveLio
             });
 
 
-            string key = "codigousr";
-            ConfigVars _configvars = new ConfigVars();
-            _configvars = _configvars.BuscaLlave(key);
-            string codigousr = _configvars.Valor;
+            string codigousr = ((GlobalSesion)ApplicationContext).Codigocrypt;
 
             // The date parts are read in three separate calls, so a load that runs across midnight
             // can mix values from two days.
@@ -147,7 +144,7 @@ namespace NorveLio
             // the intent.
             string CodigoCrypt = Hash.MD5Hash(codigousr + year + mes + dia);
 
-            string url = "https://webservice.example:8181/WSUBOAppMovilNotasDetalle";
+            string url = Vars.s_URLWS + "/WSUBOAppMovilNotasDetalle";
             var json = await FetchWeatherAsync(url, CodigoCrypt);
 
             RunOnUiThread(() =>

@@ -223,7 +223,7 @@ namespace NorveLio
                 string downloadFile = string.Empty;
                 // Both parameters are URL-encoded so symbols in the user code or note id cannot
                 // alter the query.
-                downloadFile = "https://intranet.campus.example/lib/apuntes/descargaapunte.php?codigo=" + Uri.Encode(coduser) + "&idapunte=" + Uri.Encode(idapunte);   // Intranet apuntes
+                downloadFile = Vars.s_URLIntranet + "/lib/apuntes/descargaapunte.php?codigo=" + Uri.Encode(coduser) + "&idapunte=" + Uri.Encode(idapunte);   // Intranet apuntes
                 //Envia el nombre del archivo sin ruta
                 DownloadFile notify = new DownloadFile(this, filename);
                 notify.Execute(downloadFile);

@@ -168,7 +168,7 @@ namespace NorveLio
 
                 // Both values are escaped so that characters like & or spaces do not break the
                 // query string.
-                string sUrl = "https://intranet.example/lib/apuntes/descargaapunte.php?codigo=" + Uri.EscapeDataString(coduser ?? string.Empty) + "&idapunte=" + Uri.EscapeDataString(idapunte ?? string.Empty);
+                string sUrl = Vars.s_URLIntranet + "/lib/apuntes/descargaapunte.php?codigo=" + Uri.EscapeDataString(coduser ?? string.Empty) + "&idapunte=" + Uri.EscapeDataString(idapunte ?? string.Empty);
 
                 var downloadFile = new DownloadFile(this, filename);
                 downloadFile.Execute(new string[] { sUrl });
