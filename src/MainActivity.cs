@@ -11,6 +11,7 @@ using NorveLio.Data;
 using Android.Content.PM;
 using NorveLio.Models;
 using NorveLio.Security;
+using NorveLio.Classes;
 using System.Runtime.Serialization.Json;
 using System.Json;
 using System.Drawing;

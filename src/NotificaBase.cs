@@ -204,6 +204,7 @@ namespace NorveLio
         {
             oActivity.PutExtra("IDAVISO", oItem.Categoria_id_ref);
             oActivity.PutExtra("IDAPUNTE", oItem.Categoria_id_ref);
+            oActivity.PutExtra("IDNOTICIA", oItem.Categoria_id_ref);
             // Estado must be numeric text, otherwise int.Parse throws.
             oActivity.PutExtra("LEIDO", int.Parse(oItem.Estado));
             oActivity.PutExtra("IDNOTA", oItem.Categoria_id_ref);
