@@ -1,0 +1,11 @@
+// Stand-in of ModernHttpClient: the native handler is .NET's own HttpClientHandler.
+using System.Net.Http;
+
+namespace ModernHttpClient
+{
+    public class NativeMessageHandler : HttpClientHandler
+    {
+        public NativeMessageHandler() { }
+        public NativeMessageHandler(bool throwOnCaptiveNetwork, bool customSSLVerification) { }
+    }
+}
