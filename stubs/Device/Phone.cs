@@ -41,6 +41,7 @@ namespace NorveLio.Device
         public string Start()
         {
             if (started) throw new InvalidOperationException("The phone is already started.");
+            Host.NoteIdle();
             Host.Start();
             started = true;
             NorveLio.Vars.s_URLWS = wsUrl;
@@ -64,6 +65,7 @@ namespace NorveLio.Device
             var verb = parts[0].ToLowerInvariant();
             if (verb == "quit" || verb == "exit") { Stop(); return ""; }
             var notes = new List<string>();
+            Host.NoteIdle();
             Exec(() => Do(verb, parts, line, notes), notes);
             return Settle(notes);
         }

@@ -187,9 +187,25 @@ namespace Android.App
             }
             if (Volatile.Read(ref activeTasks) > 0 || Volatile.Read(ref trackedWork) > 0 || uiContext.Operations > 0) return true;
             if (ThreadPool.PendingWorkItemCount > 0) return true;
+            return BusyWorkers() > idleWorkers;
+        }
+
+        static int idleWorkers;
+
+        static int BusyWorkers()
+        {
             ThreadPool.GetMaxThreads(out var maxW, out _);
             ThreadPool.GetAvailableThreads(out var availW, out _);
-            return maxW - availW > 0;
+            return maxW - availW;
+        }
+
+        // Notes how many pool threads the process keeps busy while the app is idle (a test runner's own loops,
+        // the caller): only workers beyond those count as the app's background work.
+        public static void NoteIdle()
+        {
+            var least = BusyWorkers();
+            for (int i = 0; i < 5; i++) { Thread.Sleep(5); least = Math.Min(least, BusyWorkers()); }
+            idleWorkers = least;
         }
 
         // Waits until the UI thread has nothing due (within ~1.5 s), no AsyncTask runs and no background work is left,
@@ -197,13 +213,11 @@ namespace Android.App
         public static bool WaitQuiet(int timeoutMillis = 20000)
         {
             var start = clock.ElapsedMilliseconds;
-            long quietSince = -1, completed = ThreadPool.CompletedWorkItemCount;
+            long quietSince = -1;
             while (clock.ElapsedMilliseconds - start < timeoutMillis)
             {
                 Thread.Sleep(20);
-                var c = ThreadPool.CompletedWorkItemCount;
-                var busy = Busy(1500) || c != completed;
-                completed = c;
+                var busy = Busy(1500);
                 var now = clock.ElapsedMilliseconds;
                 if (busy) quietSince = -1;
                 else if (quietSince < 0) quietSince = now;
