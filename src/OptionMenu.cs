@@ -59,7 +59,7 @@ namespace NorveLio
 
         /// <summary>
         /// Reads the logged-in student from the intent extras, falls back to stored config values
-        /// when the login JSON is absent, shows name and degree, then starts the news download
+        /// (or the session's sign-in) when the login JSON is absent, shows name and degree, then starts the news download
         /// whose completion lands in FinProceso.
         /// </summary>
         protected override void OnCreate(Bundle savedInstanceState)
