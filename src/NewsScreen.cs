@@ -28,7 +28,6 @@ namespace NorveLio
         List<TableItemsNewsTitles> tableItems = new List<TableItemsNewsTitles>();
         TextView textCareer;
         string idcurso = string.Empty;
-        string CodigoCrypt = string.Empty;
 
         /// <summary>
         /// The list is filled in OnCreate on both paths, and with BACKNOTICIA FinProceso runs first
@@ -41,7 +40,6 @@ namespace NorveLio
             CargaMenu();
 
             if (!Intent.GetBooleanExtra("BACKNOTICIA", false)) {
-                // CodigoCrypt is still empty at this point since nothing in this class assigns it.
                 CargaNoticias notify = new CargaNoticias(this, CodigoCrypt);
                 notify.Execute();
 
@@ -77,7 +75,7 @@ namespace NorveLio
 
 
         /// <summary>
-        /// Passes the content id on; HASHUSER is the empty CodigoCrypt field.
+        /// Passes the content id on, with the CodigoCrypt that CargaMenu set as HASHUSER.
         /// </summary>
         protected void OnListItemClick(object sender, Android.Widget.AdapterView.ItemClickEventArgs e)
         {

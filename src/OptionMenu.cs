@@ -396,8 +396,7 @@ namespace NorveLio
 
         /// <summary>
         /// Called when the news loader finishes. It rebuilds tableItems from stored news and binds
-        /// a new adapter. The list is only filled when more than one news item exists, so a single
-        /// item leaves the list empty.
+        /// a new adapter. The list is filled whenever at least one news item exists.
         /// </summary>
         public override void FinProceso()
         {
@@ -406,7 +405,7 @@ namespace NorveLio
             tableItems.Clear();
             string t1= string.Empty;
                 
-                    if (listnews.Count > 1)
+                    if (listnews.Count > 0)
                     {
             
                         foreach (var aff in listnews)

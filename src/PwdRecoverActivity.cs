@@ -41,9 +41,7 @@ namespace NorveLio
             SetContentView(Resource.Layout.activitypwdrecover);
 
             var buttonOlvidoPass = FindViewById<Button>(Resource.Id.buttonOlvidopass);
-            // Touch fires for every touch event, down and up alike, so one tap can open the
-            // browser more than once.
-            buttonOlvidoPass.Touch += (object sender, View.TouchEventArgs e) => {
+            buttonOlvidoPass.Click += (object sender, EventArgs e) => {
                 var uri = Android.Net.Uri.Parse("http://www.intranet.campus.example/indexintranet.php?_pagina=pwdolvido");
                 var intent = new Intent(Intent.ActionView, uri);
                 StartActivity(intent);

@@ -31,14 +31,15 @@ namespace NorveLio.Classes
             // empty.
             var idNotificationFind = _oArray.Where(arg => arg.IdNotificacion.Equals(idNotification.ToString())).First();
 
-            // An IdCategoria other than "1" to "4" starts no screen.
+            // An IdCategoria other than "1" to "5" starts no screen.
             switch (idNotificationFind.IdCategoria)
             {
                 case "1"://AVISOS
                     openNotification = new Intent(context, typeof(NotificaAvisosScreen));
-                    // Every case passes the full JSON list, the chosen IdNotificacion and
-                    // codigoCrypt. Only the extra key holding Categoria_id_ref differs per screen.
+                    // Every case passes the full JSON list, the chosen IdNotificacion, its Estado as
+                    // LEIDO and codigoCrypt. Only the extra key holding Categoria_id_ref differs per screen.
                     openNotification.PutExtra("IDAVISO", idNotificationFind.Categoria_id_ref);
+                    openNotification.PutExtra("LEIDO", int.Parse(idNotificationFind.Estado));
                     openNotification.PutExtra("HASHUSER", codigoCrypt);
                     openNotification.PutExtra("IDNOTIFICACION", idNotificationFind.IdNotificacion);
                     openNotification.PutExtra("LISTNOTIFICACIONES", jsonNotification);
@@ -47,6 +48,7 @@ namespace NorveLio.Classes
                 case "2"://NOTICIAS
                     openNotification = new Intent(context, typeof(NotificaNoticiaScreen));
                     openNotification.PutExtra("IDNOTICIA", idNotificationFind.Categoria_id_ref);
+                    openNotification.PutExtra("LEIDO", int.Parse(idNotificationFind.Estado));
                     openNotification.PutExtra("HASHUSER", codigoCrypt);
                     openNotification.PutExtra("IDNOTIFICACION", idNotificationFind.IdNotificacion);
                     openNotification.PutExtra("LISTNOTIFICACIONES", jsonNotification);
@@ -55,6 +57,7 @@ namespace NorveLio.Classes
                 case "3"://APUNTES
                     openNotification = new Intent(context, typeof(NotificaApuntesScreen));
                     openNotification.PutExtra("IDAPUNTE", idNotificationFind.Categoria_id_ref);
+                    openNotification.PutExtra("LEIDO", int.Parse(idNotificationFind.Estado));
                     openNotification.PutExtra("IDNOTIFICACION", idNotificationFind.IdNotificacion);
                     openNotification.PutExtra("HASHUSER", codigoCrypt);
                     openNotification.PutExtra("LISTNOTIFICACIONES", jsonNotification);
@@ -63,6 +66,16 @@ namespace NorveLio.Classes
                 case "4"://NOTAS
                     openNotification = new Intent(context, typeof(NotificaNotaScreen));
                     openNotification.PutExtra("IDNOTA", idNotificationFind.Categoria_id_ref);
+                    openNotification.PutExtra("LEIDO", int.Parse(idNotificationFind.Estado));
+                    openNotification.PutExtra("IDNOTIFICACION", idNotificationFind.IdNotificacion);
+                    openNotification.PutExtra("HASHUSER", codigoCrypt);
+                    openNotification.PutExtra("LISTNOTIFICACIONES", jsonNotification);
+                    context.StartActivity(openNotification);
+                    break;
+                case "5"://AVISOS VIDEO
+                    openNotification = new Intent(context, typeof(NotificaAvisoVideoScreen));
+                    openNotification.PutExtra("IDAVISOVIDEO", idNotificationFind.Categoria_id_ref);
+                    openNotification.PutExtra("LEIDO", int.Parse(idNotificationFind.Estado));
                     openNotification.PutExtra("IDNOTIFICACION", idNotificationFind.IdNotificacion);
                     openNotification.PutExtra("HASHUSER", codigoCrypt);
                     openNotification.PutExtra("LISTNOTIFICACIONES", jsonNotification);
