@@ -72,6 +72,7 @@ public static class CampusServer
             var n = seed.Noticias.FirstOrDefault(x => x.Idcontenido == f.GetValueOrDefault("idnoticia"));
             if (n == null)
                 return new object[] { new { mensaje = Sin } };
+            MarkRead(a, 2, n.Idcontenido);
             return new object[] { new { idnoticia = long.Parse(n.Idcontenido), titulo = n.Titulo, detalle = n.Resumen,
                 fechahora = n.Fecha.ToString(Ymd, CultureInfo.InvariantCulture), versionapp = v, mensaje = "OK", urlimagen = n.Archivo } };
         }, anyCode: true);
@@ -89,6 +90,7 @@ public static class CampusServer
             var hit = FindNote(a, f.GetValueOrDefault("idapunte"));
             if (hit.note == null)
                 return new object[] { new { existe = 0, mensaje = Sin, idapunte = "0", titulo = "", tipoarchivo = "" } };
+            MarkRead(a, 3, hit.note.Idapunte);
             return new object[] { NoteRow(seed, hit.course, hit.note, Ymd) };
         });
 
@@ -140,6 +142,7 @@ public static class CampusServer
             if (c == null)
                 return new object[] { new { existe = 0, mensaje = Sin } };
             var g = c.Notas.First(x => x.Idnota == id);
+            MarkRead(a, 4, id);
             return new object[] { new { idcurso = c.Idcurso, idnota = g.Idnota, nomnota = g.Nombre, nomcurso = c.Nomclase,
                 nota = (float)g.Nota, fechahora = g.Fecha.ToString(Ymd, CultureInfo.InvariantCulture), mensaje = "OK",
                 codigo = "1", versionapp = v, existe = 1 } };
@@ -223,9 +226,21 @@ public static class CampusServer
         var x = a.Notificaciones.FirstOrDefault(n => n.Categoria == categoria && n.Ref == id);
         if (x == null)
             return new object[] { new { existe = 0, mensaje = Sin } };
+        x.Leido = true;
         return new object[] { new { idnotificacion = long.Parse(x.Ref), nomcategoria = Categorias[categoria], titulo = x.Titulo,
             detalle = x.Detalle, fechahora = x.Fecha.ToString(Ymd, CultureInfo.InvariantCulture), estado = x.Leido ? "1" : "0",
             codigo = "1", versionapp = v, mensaje = "OK", url = x.Url, existe = 1 } };
+    }
+
+    /// <summary>
+    /// A detail call shows the student's notification of that category and reference, so it is read
+    /// from then on, in the list's estado and in NotificacionLeido's count.
+    /// </summary>
+    static void MarkRead(Alumno a, int categoria, string reference)
+    {
+        foreach (var x in a?.Notificaciones ?? new List<Notificacion>())
+            if (x.Categoria == categoria && x.Ref == reference)
+                x.Leido = true;
     }
 
     static Curso FindCourse(Alumno a, string idcurso) => a.Cursos.FirstOrDefault(c => c.Idcurso.ToString() == idcurso);
