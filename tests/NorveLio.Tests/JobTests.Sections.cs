@@ -99,6 +99,7 @@ public partial class JobTests
         Assert.Contains("TextView #textViewTitle: FERIA DE PRÁCTICAS PROFESIONALES", detail);
         Assert.Contains("TextView #textViewSubtitle: PRENSA CAMPUS - 20-05-2025 09:15", detail);
         Assert.Contains("Más de cuarenta empresas estarán en el gimnasio", detail);
+        Assert.Contains("Analytics: Noticia Click {", detail);   // signed in: not "No Login"
     }
 
     [Fact]
@@ -109,6 +110,7 @@ public partial class JobTests
         Assert.Contains("== NotificationScreen", list);
         Assert.Contains("ListView #listView: 7 rows", list);
         Assert.Contains("TextView #textTitulo: Nuevo apunte: Planilla de datos", list);
+        Assert.Contains("TextView #notification_count: 4", list);
 
         var notice = app.Run("item listView 0");
         Assert.Contains("== NotificaAvisosScreen", notice);
@@ -127,6 +129,15 @@ public partial class JobTests
         Assert.Contains("== NotificaNotaScreen", grade);
         Assert.Contains("TextView #txtNombreApunte: Certamen 2", grade);
         Assert.Contains("TextView #txtNota: 3,8", grade);
+
+        var video = app.Run("back", "item listView 4");
+        Assert.Contains("== NotificaAvisoVideoScreen", video);
+        Assert.Contains("TextView #txttitle: Video: bienvenida del rector", video);
+
+        // Each unread one opened from the list lowers the badge, and the service keeps it read.
+        var read = app.Run("back");
+        Assert.Contains("TextView #notification_count: 0", read);
+        Assert.DoesNotContain("No leída", read);
     }
 
     [Fact]

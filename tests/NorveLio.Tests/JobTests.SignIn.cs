@@ -79,7 +79,8 @@ public partial class JobTests
         using var app = new TestApp();
         var screen = app.Run("tap buttonLogin", "tap buttonContrasena", "tap buttonOlvidopass");
         Assert.Contains("== PwdRecoverActivity", screen);
-        Assert.Contains("Intent: android.intent.action.VIEW http://www.intranet.campus.example/indexintranet.php?_pagina=pwdolvido", screen);
+        var opened = screen.Split('\n').Where(l => l.Contains("Intent: android.intent.action.VIEW")).ToArray();
+        Assert.Equal(new[] { "Intent: android.intent.action.VIEW http://www.intranet.campus.example/indexintranet.php?_pagina=pwdolvido" }, opened);
     }
 
     [Fact]

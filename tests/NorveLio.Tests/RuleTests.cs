@@ -88,19 +88,14 @@ public class RuleTests
     [Fact]
     public void ApuntesSplitsTheReplyIntoCoursesAndNotes()
     {
-        var url = Vars.s_URLWS;
-        Vars.s_URLWS = TestApp.ServiceUrl;
-        try
-        {
-            var reply = new LlamadasWS(DailyCode).Apuntes();
-            Assert.Equal(new[] { "PROGRAMACIÓN I", "CÁLCULO II", "BASES DE DATOS" }, reply.Cursos.Select(c => c.Nomclase));
-            Assert.Equal(new[] { 2, 2, 1 }, reply.Cursos.Select(c => c.Totapuntes));
-            Assert.Equal(new[] { "1001", "1002", "1003", "1004", "1005" }, reply.Apuntes.Select(n => n.Idapunte));
-            Assert.Equal(new long[] { 101, 101, 102, 102, 103 }, reply.Apuntes.Select(n => n.Idcurso));
-            // [[],[]]: no courses and no notes.
-            Assert.Null(new LlamadasWS(StaleCode).Apuntes());
-        }
-        finally { Vars.s_URLWS = url; }
+        using var app = new TestApp();
+        var reply = new LlamadasWS(DailyCode).Apuntes();
+        Assert.Equal(new[] { "PROGRAMACIÓN I", "CÁLCULO II", "BASES DE DATOS" }, reply.Cursos.Select(c => c.Nomclase));
+        Assert.Equal(new[] { 2, 2, 1 }, reply.Cursos.Select(c => c.Totapuntes));
+        Assert.Equal(new[] { "1001", "1002", "1003", "1004", "1005" }, reply.Apuntes.Select(n => n.Idapunte));
+        Assert.Equal(new long[] { 101, 101, 102, 102, 103 }, reply.Apuntes.Select(n => n.Idcurso));
+        // [[],[]]: no courses and no notes.
+        Assert.Null(new LlamadasWS(StaleCode).Apuntes());
     }
 
     // ana.rojas has 7 notifications: the 1st a notice (category 1), the 7th a note (category 3).
@@ -196,6 +191,18 @@ public class RuleTests
         Check(app.Run("show"));                                       // BeginScreenActivity
         Check(app.SignIn());                                          // OptionMenu
         Check(app.Run("tap menu_dranotor", "tap fabDranotorNew"));    // NewsScreen
+    }
+
+    [Fact]
+    public void MainMenuListsASingleNewsItem()
+    {
+        using var app = new TestApp();
+        var news = new News();
+        foreach (var n in news.ListaNews().Skip(1)) news.Delete(n);
+
+        var menu = app.SignIn();
+
+        Assert.Contains("ListView #lista: 1 row", Lines(menu));
     }
 
     [Theory]
@@ -297,7 +304,7 @@ public class RuleTests
     {
         using var app = new TestApp();
         var outside = Path.GetFullPath(Path.Combine(TestApp.DownloadDir, "..", "x"));
-        var url = TestApp.ServiceUrl + "/lib/apuntes/descargaapunte.php?codigo=" + DailyCode + "&idapunte=1001";
+        var url = app.ServiceUrl + "/lib/apuntes/descargaapunte.php?codigo=" + DailyCode + "&idapunte=1001";
 
         Host.Invoke(() => new DownloadFile(Host.Current, "../x").Execute(url));
         app.Run("show");

@@ -1,5 +1,6 @@
 // Test support: the app on the device (stubs/Device) against the campus web service (stubs/CampusWS)
-// started in-process on 127.0.0.1, each test with a fresh phone, database and Download folder.
+// started in-process on 127.0.0.1, each test with a fresh service (it keeps what was read), phone,
+// database and Download folder.
 using System.Runtime.CompilerServices;
 using CampusWS;
 using Microsoft.AspNetCore.Builder;
@@ -14,7 +15,7 @@ public sealed class TestApp : IDisposable
 {
     public static readonly string Home = Path.Combine(Path.GetTempPath(), "norvelio-tests-" + Environment.ProcessId);
     public static string DownloadDir => Path.Combine(Home, "device", "Download");
-    static WebApplication service;
+    readonly WebApplication service = CampusServer.Start();
 
     // The app keeps its SQLite file in $HOME and the device its Download folder in NORVELIO_DEVICE_DIR:
     // a test run works in its own folder.
@@ -26,14 +27,7 @@ public sealed class TestApp : IDisposable
         Environment.SetEnvironmentVariable("NORVELIO_DEVICE_DIR", Path.Combine(Home, "device"));
     }
 
-    public static string ServiceUrl
-    {
-        get
-        {
-            service ??= CampusServer.Start();
-            return service.Urls.First();
-        }
-    }
+    public string ServiceUrl => service.Urls.First();
 
     /// <summary>Forgets what an earlier test stored: the database and the downloads.</summary>
     public static void Wipe()
@@ -68,5 +62,9 @@ public sealed class TestApp : IDisposable
         return Run("tap MyButton");
     }
 
-    public void Dispose() => Phone.Dispose();
+    public void Dispose()
+    {
+        Phone.Dispose();
+        service.DisposeAsync().AsTask().GetAwaiter().GetResult();
+    }
 }
