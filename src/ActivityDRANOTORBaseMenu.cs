@@ -93,11 +93,11 @@ namespace NorveLio
                             if ((_lastTouchX - e.Event.GetX()) < 20 && (_lastTouchY - e.Event.GetY()) < 20)
                                 hendled = false;
 
+                            _lastTouchX = 0;
+                            _lastTouchY = 0;
                             break;
                     }
 
-                    _lastTouchX = 0;
-                    _lastTouchY = 0;
                     e.Handled = hendled;
                 };
             }

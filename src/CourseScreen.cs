@@ -65,9 +65,9 @@ namespace NorveLio
             foreach (Courses l in listacurso )
             {
                 var Title = l.NomClase.ToUpper();
-                // Longer names are cut to 19 characters, not 20: a 25-character name shows 19.
+                // Longer names are cut to 20 characters: a 25-character name shows 20.
                 if (Title.Length>20)
-                Title = Title.Substring(0, 19);
+                Title = Title.Substring(0, 20);
                 var totApuntes = l.TotApuntes;
                 // Throws if TotApuntes is not an integer. Counts below 10 get a leading zero, "7"
                 // becomes "07".

@@ -64,7 +64,9 @@ namespace NorveLio
         {
             pDialog.Dismiss();
             
-            if (!bCancelado)
+            if (filepath == null)
+                Android.Widget.Toast.MakeText(context.ApplicationContext, "Ocurrio un error en la descarga", ToastLength.Short).Show();
+            else if (!bCancelado)
                 OpenFile();            
 
         }
@@ -85,6 +87,8 @@ namespace NorveLio
                 return null;
 
 
+            InputStream stream = null;
+            OutputStream output = null;
             try
             {
                 //ruta del archivo origen
@@ -97,10 +101,10 @@ namespace NorveLio
                 filepath = ln;
                 filesize = lenghtOfFile;
 
-                InputStream stream = new BufferedInputStream(url.OpenStream());
+                stream = new BufferedInputStream(url.OpenStream());
                 Java.IO.File ofile = new Java.IO.File(ln);
                
-                OutputStream output = new FileOutputStream(ofile);
+                output = new FileOutputStream(ofile);
               
                 
                 byte[] data = new byte[1024];
@@ -129,13 +133,20 @@ namespace NorveLio
                 {
                     pDialog.Dismiss();
                     System.IO.File.Delete(ln);
-                    Android.Widget.Toast.MakeText(context.ApplicationContext, "La Descarga fue Cancelada", ToastLength.Long).Show();
+                    ((Activity)context).RunOnUiThread(() => Android.Widget.Toast.MakeText(context.ApplicationContext, "La Descarga fue Cancelada", ToastLength.Long).Show());
                 }
 
 
             }
             catch(Exception)
             {
+                // The download failed: its streams are closed, the partial file goes and
+                // OnPostExecute opens nothing.
+                output?.Close();
+                stream?.Close();
+                if (output != null)
+                    System.IO.File.Delete(ln);
+                filepath = null;
             }
             return null;
 

@@ -120,9 +120,17 @@ namespace NorveLio
                     string sHashUser = oHash.HashUser(userCrypt);
                     LlamadasWS oWS = new LlamadasWS(sHashUser);
 
-                    CantidadNotificaciones oNotifica = oWS.CantidadNotificaciones();
+                    CantidadNotificaciones oNotifica = null;
+                    try
+                    {
+                        oNotifica = oWS.CantidadNotificaciones();
+                    }
+                    catch (Exception)
+                    {
+                        // The sign-in stands without the count; the badge then shows 0.
+                    }
                     Notificaciones oNotificaciones = new Notificaciones(this);
-                    oNotificaciones.Numnotificaciones = (int)oNotifica.Cantidad;
+                    oNotificaciones.Numnotificaciones = (int)(oNotifica?.Cantidad ?? 0);
                     ((GlobalSesion)ApplicationContext).Codigocrypt = userCrypt;
                     
                     StartActivity(opt);

@@ -175,9 +175,8 @@ namespace NorveLio
             //creo lista
             List<NotasDetalle> lConexion = JsonConvert.DeserializeObject<List<NotasDetalle>>(json.ToString());
 
-            // Only a list with two or more entries is shown; a single entry leaves the screen
-            // empty, as an empty list does.
-            if (lConexion.Count > 1)  //si existe info
+            // Any list with at least one entry is shown; an empty list leaves the screen empty.
+            if (lConexion.Count > 0)  //si existe info
             {
                 foreach (var result in lConexion)
                 {

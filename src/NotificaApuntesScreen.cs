@@ -158,11 +158,12 @@ namespace NorveLio
             mensaje = string.Empty;
             try
             {
-                // Without write permission the method returns quietly after a toast; it does not
-                // ask for the permission.
+                // Without write permission the method returns after a toast, so that a later tap
+                // can try again; it does not ask for the permission.
                 if (Android.Support.V4.Content.ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.WriteExternalStorage) != Android.Content.PM.Permission.Granted)
                 {
                     Toast.MakeText(this.ApplicationContext, "Debe activar el permiso para guardar archivos a UBOMOBILE", ToastLength.Short).Show();
+                    bClickDescarga = false;
                     return;
                 }
 

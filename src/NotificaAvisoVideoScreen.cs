@@ -74,8 +74,8 @@ namespace NorveLio
             oView.FindViewById<TextView>(Resource.Id.txtfecha).Text = string.Format("{0:dd/MM/yyyy}", ollistvideo.Fechahora);
 
             sUrl = ollistvideo.Url;
-            // Only a null Url hides the player; an empty Url still builds the iframe.
-            if (sUrl != null)
+            // A null or empty Url hides the player.
+            if (!string.IsNullOrEmpty(sUrl))
             {
                 WebView webView = FindViewById<WebView>(Resource.Id.webView);
 
@@ -112,8 +112,8 @@ namespace NorveLio
                 webView.SetWebChromeClient(new WebChromeClient());
 
                 // The placeholders "videoHeight" and "strUrl" in the template are replaced by
-                // plain text substitution.
-                var htmlData = html.Replace("videoHeight", videoHeight.ToString()).Replace("strUrl", this.sUrl);
+                // plain text substitution; the Url is HTML-encoded for its attribute.
+                var htmlData = html.Replace("videoHeight", videoHeight.ToString()).Replace("strUrl", System.Net.WebUtility.HtmlEncode(this.sUrl));
                 webView.LoadDataWithBaseURL(null, htmlData, "text/html", "UTF-8", null);
             }
             else

@@ -67,8 +67,8 @@ namespace NorveLio
 			oView.FindViewById<TextView> (Resource.Id.txtDetalle).Text = oAviso.Detalle;
 			oView.FindViewById<TextView> (Resource.Id.txtFecha).Text = string.Format("{0:dd/MM/yyyy}", oAviso.Fechahora);
 			sUrl = oAviso.Url;
-			// Only null hides the button; an empty URL still shows it and is parsed on tap.
-			if (sUrl != null) {
+			// A null or empty URL hides the button.
+			if (!string.IsNullOrEmpty(sUrl)) {
 				Button btnUrl = FindViewById<Button> (Resource.Id.btnUrl);
 				btnUrl.Click += btnUrl_Click;
 			} else {
@@ -83,8 +83,6 @@ namespace NorveLio
 		{
 			Android.Net.Uri SitioWeb =Android.Net.Uri.Parse (sUrl);
 			Intent SigPantalla = new Intent (Intent.ActionView, SitioWeb);
-			// The user hash is added to a view intent that usually opens a browser.
-			SigPantalla.PutExtra ("HASHUSER", sUsuarioHash);
 			StartActivity (SigPantalla);
 		}
 		public override bool OnOptionsItemSelected (IMenuItem item) {

@@ -113,7 +113,8 @@ namespace NorveLio
                 key = "codigousr";
                 llave = new ConfigVars();
                 llave = llave.BuscaLlave(key);
-                codigousr = llave.Valor;
+                codigousr = llave.Valor ?? codigousr;
+                sHashUser = new Hash().HashUser(codigousr);
             }
 
 

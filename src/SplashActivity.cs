@@ -80,7 +80,7 @@ namespace NorveLio
                     tmpintent.PutExtra("CODIGOUSR", codigousrstr);
                     StartActivity(tmpintent);
                 } catch (Exception e1) {
-                    Title = e1.Message;
+                    RunOnUiThread(() => Title = e1.Message);
                     Microsoft.AppCenter.Analytics.Analytics.TrackEvent("Excepcion", new System.Collections.Generic.Dictionary<string, string>{{LocalClassName,e1.Message}});
                     Java.Lang.JavaSystem.Exit(0);
                 }

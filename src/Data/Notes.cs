@@ -170,8 +170,12 @@ namespace NorveLio.Data
                     item.VersionApp = itlist.VersionApp;
                     item.IdApunte = itlist.IdApunte;
                     item.Tamano = itlist.Tamano;
-                    // Periodo, CodClase, TotApuntes, NomClase, FechaUltimo and NomProfesor are not
-                    // copied and come back null.
+                    item.Periodo = itlist.Periodo;
+                    item.CodClase = itlist.CodClase;
+                    item.TotApuntes = itlist.TotApuntes;
+                    item.NomClase = itlist.NomClase;
+                    item.FechaUltimo = itlist.FechaUltimo;
+                    item.NomProfesor = itlist.NomProfesor;
                     lista.Add(item);
                 }
             }

@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 namespace NorveLio.Models
 {
     /// <summary>
-    /// The NotificacionLeido reply: only members marked [DataMember] are read, under the lowercase
+    /// The NotificacionCantidad reply: only members marked [DataMember] are read, under the lowercase
     /// names given. Cantidad is the student's unread count, which callers cast to int.
     /// </summary>
     [DataContract]

@@ -66,8 +66,8 @@ namespace NorveLio.Models
         public string Tipoarchivo
         {
             // Always returned upper-case, so comparisons against file types should use upper-case
-            // values; null is stored as empty text to keep this call from failing once set.
-            get { return _tipoarchivo.ToUpper(); }
+            // values; a type never set (or set to null) reads as empty text.
+            get { return (_tipoarchivo ?? "").ToUpper(); }
             set {
                 if (value == null) _tipoarchivo = "";
                 else _tipoarchivo = value;

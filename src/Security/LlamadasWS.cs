@@ -241,7 +241,7 @@ namespace NorveLio.Security
 
             try
             {
-                string jsonString = LLamadaWebServiceParam(urlNoLeido, postData).Result;
+                string jsonString = LLamadaWebServiceParam(urlcantnotificaciones, postData).Result;
                 DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(List<CantidadNotificaciones>));
                 var streamApunte = new MemoryStream(Encoding.UTF8.GetBytes(jsonString));
                 List<CantidadNotificaciones> oCant = (List<CantidadNotificaciones>)serializer.ReadObject(streamApunte);

@@ -87,8 +87,10 @@ namespace NorveLio.Utilidades
                     break;
                 case ".JPG":
                 case ".JPEG":
-                case ".PNG":
                     stipo = "image/jpeg";
+                    break;
+                case ".PNG":
+                    stipo = "image/png";
                     break;
                 default:
                     stipo = "*/*";

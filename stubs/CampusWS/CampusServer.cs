@@ -59,8 +59,10 @@ public static class CampusServer
                 nalumno = a.Nalumno, idpersona = a.Idpersona, rut = a.Rut, jornada = a.Jornada, codcarrera = a.Codcarrera } },
             anyCode: true);
 
-        Post(app, seed, "NotificacionLeido", (a, f) => new object[] {
-            new { codigo = 1, mensaje = "OK", noLeido = a.Notificaciones.Count(n => !n.Leido), versionapp = v } });
+        // The unread count: NotificacionCantidad for the badge (CantidadNotificaciones), NotificacionLeido for NotificacionesNoLeidas.
+        foreach (var name in new[] { "NotificacionCantidad", "NotificacionLeido" })
+            Post(app, seed, name, (a, f) => new object[] {
+                new { codigo = 1, mensaje = "OK", noLeido = a.Notificaciones.Count(n => !n.Leido), versionapp = v } });
 
         Post(app, seed, "Noticias", (a, f) => seed.Noticias.Select(n => new {
             mensaje = "OK", titulo = n.Titulo, idcontenido = n.Idcontenido, archivo = n.Archivo, fuente = n.Fuente,
@@ -234,7 +236,7 @@ public static class CampusServer
 
     /// <summary>
     /// A detail call shows the student's notification of that category and reference, so it is read
-    /// from then on, in the list's estado and in NotificacionLeido's count.
+    /// from then on, in the list's estado and in the unread count.
     /// </summary>
     static void MarkRead(Alumno a, int categoria, string reference)
     {
