@@ -16,6 +16,14 @@ public partial class JobTests
         return app;
     }
 
+    /// <summary>From a screen with the drawer, logs out and signs in as Benjamín; returns the menu screen.</summary>
+    static string SignInAsBenjamin(TestApp app)
+    {
+        var menu = app.Run("home", "menu NavLogout", "type Username benjamin.soto", "type Password Soto.4321", "tap MyButton");
+        Assert.Contains("TextView #nombre: BENJAMÍN SOTO LAGOS", menu);
+        return menu;
+    }
+
     [Fact]
     public void Courses_NotesGrid_NoteDownloadedAndOpenedWithItsType()
     {
@@ -68,6 +76,12 @@ public partial class JobTests
         Assert.Contains("TextView #textViewcurso: NOTAS CURSO: PROGRAMACIÓN I", detail);
         Assert.Contains("ListView #listViewItems: 3 rows", detail);
         Assert.Contains("TextView #textActividad: Certamen 2\n      TextView #txtViewPonderado: 30%", detail);
+
+        // Benjamín's NEUROCIENCIAS has a single grade: it is shown too.
+        SignInAsBenjamin(app);
+        var single = app.Run("tap menu_asignaturas", "tap fabDranotorMarks", "item listView 2");
+        Assert.Contains("TextView #textViewcurso: NOTAS CURSO: NEUROCIENCIAS", single);
+        Assert.Contains("ListView #listViewItems: 1 row", single);
     }
 
     [Fact]
@@ -138,6 +152,15 @@ public partial class JobTests
         var read = app.Run("back");
         Assert.Contains("TextView #notification_count: 0", read);
         Assert.DoesNotContain("No leída", read);
+
+        // Benjamín's notice has an empty link, so no link button; his video is on another site, its
+        // address HTML-encoded in the player.
+        SignInAsBenjamin(app);
+        var noLink = app.Run("tap fabweb", "item listView 1");
+        Assert.Contains("TextView #txtTituloAviso: Cambio de sala", noLink);
+        Assert.DoesNotContain("#btnUrl", noLink);
+        var otherSite = app.Run("back", "item listView 4");
+        Assert.Contains("src=\"https://videos.campus.example/ver?id=611&amp;calidad=alta\"", otherSite);
     }
 
     [Fact]

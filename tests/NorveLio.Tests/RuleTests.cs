@@ -61,7 +61,7 @@ public class RuleTests
     [InlineData("apuntes/tema1.PDF", "application/pdf")]
     [InlineData("GUIA UNIDAD 1.docx", "application/msword")]
     [InlineData("planilla.XLSX", "application/vnd.ms-excel")]
-    [InlineData("foto.png", "image/jpeg")]
+    [InlineData("foto.png", "image/png")]
     [InlineData("pauta.zip", "*/*")]
     [InlineData("sin_extension", null)]
     public void TipoAplicacionGivesTheMimeTypeOfTheExtension(string file, string mime)
@@ -135,7 +135,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void CourseScreenCutsLongNamesTo19AndPadsCountsBelow10()
+    public void CourseScreenCutsLongNamesTo20AndPadsCountsBelow10()
     {
         using var app = new TestApp();
         var courses = new Courses();
@@ -145,7 +145,7 @@ public class RuleTests
         // As NotesScreen's back does: the stored courses, without a reload.
         var lines = Lines(Open(app, typeof(CourseScreen), DailyCode, i => i.PutExtra("BACKAPUNTE", true)));
 
-        Assert.Contains("TextView #textTitle: PROGRAMACIÓN AVANZA", lines);   // 21 characters: the first 19
+        Assert.Contains("TextView #textTitle: PROGRAMACIÓN AVANZAD", lines);  // 21 characters: the first 20
         Assert.Contains("TextView #textTitle: TALLER DE INTEGRALES", lines);  // 20 characters: whole
         Assert.Contains("TextView #textCantNotas: 07", lines);
         Assert.Contains("TextView #textCantNotas: 12", lines);
@@ -299,16 +299,35 @@ public class RuleTests
         finally { Vars.s_URLWS = url; }
     }
 
-    [Fact]
-    public void DownloadRefusesAFileNameThatLeavesTheDownloadFolder()
+    // A file name that leaves the Download folder is refused; a note the service no longer has fails (404):
+    // both end with an error toast, nothing written and nothing opened.
+    [Theory]
+    [InlineData("../x", "1001")]
+    [InlineData("borrada.pdf", "9999")]
+    public void DownloadThatFailsShowsAnErrorAndOpensNothing(string file, string note)
     {
         using var app = new TestApp();
-        var outside = Path.GetFullPath(Path.Combine(TestApp.DownloadDir, "..", "x"));
-        var url = app.ServiceUrl + "/lib/apuntes/descargaapunte.php?codigo=" + DailyCode + "&idapunte=1001";
+        var url = app.ServiceUrl + "/lib/apuntes/descargaapunte.php?codigo=" + DailyCode + "&idapunte=" + note;
 
-        Host.Invoke(() => new DownloadFile(Host.Current, "../x").Execute(url));
-        app.Run("show");
+        Host.Invoke(() => new DownloadFile(Host.Current, file).Execute(url));
+        var shown = app.Run("show");
 
-        Assert.False(File.Exists(outside));
+        NoCrash(shown);
+        Assert.Contains("Toast: Ocurrio un error en la descarga", Lines(shown));
+        Assert.DoesNotContain("Intent:", shown);
+        Assert.False(File.Exists(Path.GetFullPath(Path.Combine(TestApp.DownloadDir, file))));
+    }
+
+    [Fact]
+    public void MainMenuOpenedWithoutTheSessionCodeUsesTheStoredOne()
+    {
+        using var app = new TestApp();
+        app.SignIn(remember: true);
+        Vars.c_usr = null;   // as after Android restarted the app's process
+
+        app.Run("menu NavMainMenu", "item lista 0");
+
+        Assert.IsType<NewsDetailScreen>(Host.Current);
+        Assert.Equal(DailyCode, Host.Current.Intent.GetStringExtra("HASHUSER"));
     }
 }
