@@ -19,7 +19,8 @@ public partial class JobTests
     /// <summary>From a screen with the drawer, logs out and signs in as Benjamín; returns the menu screen.</summary>
     static string SignInAsBenjamin(TestApp app)
     {
-        var menu = app.Run("home", "menu NavLogout", "type Username benjamin.soto", "type Password Soto.4321", "tap MyButton");
+        app.Run("home", "menu NavLogout", "back");   // back from the sign-in screen: the welcome screen
+        var menu = app.SignIn("benjamin.soto", "Soto.4321");
         Assert.Contains("TextView #nombre: BENJAMÍN SOTO LAGOS", menu);
         return menu;
     }
