@@ -102,7 +102,7 @@ namespace NorveLio
         {
             switch (item.ItemId)
             {
-                case 16908332:
+                case Android.Resource.Id.Home:
                     {
                         onback();
                         return true;

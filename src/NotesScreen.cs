@@ -246,8 +246,7 @@ namespace NorveLio
         {
             switch (item.ItemId)
             {
-                // 16908332 is the value of Android.Resource.Id.Home, the toolbar up button.
-                case 16908332:
+                case Android.Resource.Id.Home:
                     {
                         OnBackPressed();
                         return true;

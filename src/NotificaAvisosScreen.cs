@@ -88,9 +88,7 @@ namespace NorveLio
 		public override bool OnOptionsItemSelected (IMenuItem item) {
 			int id = item.ItemId;
 			switch (id) {
-			// This literal is Android's home/up item id (android.R.id.home), so the toolbar arrow
-			// goes back the same way as the back key.
-			case 16908332:
+			case Android.Resource.Id.Home:
 				onback ();
 				return true;
 			}

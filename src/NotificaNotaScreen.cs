@@ -73,7 +73,7 @@ namespace NorveLio
 			public override bool OnOptionsItemSelected (IMenuItem item) {
 				int id = item.ItemId;
 				switch (id) {
-				case 16908332:
+				case Android.Resource.Id.Home:
 					onback ();
 					return true;
 				}
