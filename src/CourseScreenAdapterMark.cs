@@ -12,7 +12,7 @@ namespace NorveLio
 
         List<TableItemMark> items;
         Activity context;
-        CourseScreenMark courseScreenAssistance;
+        CourseScreenMark courseScreenMark;
         List<TableItemMark> tableItems;
 
         public CourseScreenAdapterMark(Activity context, List<TableItemMark> items)
@@ -62,17 +62,17 @@ namespace NorveLio
 
         private int buscaimg(decimal nota)
         {
-            int iMetodo = 0;
+            int icolor = 0;
 
-            int icoloraprueba = Resource.Drawable.fondoicorep;
-            int icolorrep = Resource.Drawable.fondoicoaprob;
+            int icolorrep = Resource.Drawable.fondoicorep;
+            int icoloraprueba = Resource.Drawable.fondoicoaprob;
             if(nota< new decimal(4.0))
             {
-                iMetodo = icoloraprueba;
-                return iMetodo;
+                icolor = icolorrep;
+                return icolor;
             }
-            iMetodo = icolorrep;
-            return iMetodo;
+            icolor = icoloraprueba;
+            return icolor;
         }
 
     }

@@ -81,9 +81,9 @@ namespace NorveLio
             var directorio = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDownloads).AbsolutePath;
 
             System.Console.WriteLine(directorio);
-            string ln = System.IO.Path.GetFullPath(System.IO.Path.Combine(directorio, filename));
+            string rutaArchivo = System.IO.Path.GetFullPath(System.IO.Path.Combine(directorio, filename));
             string directorioBase = System.IO.Path.GetFullPath(directorio).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
-            if (!ln.StartsWith(directorioBase, StringComparison.Ordinal))
+            if (!rutaArchivo.StartsWith(directorioBase, StringComparison.Ordinal))
                 return null;
 
 
@@ -98,11 +98,11 @@ namespace NorveLio
 
 
                 long lenghtOfFile = conexion.ContentLength;
-                filepath = ln;
+                filepath = rutaArchivo;
                 filesize = lenghtOfFile;
 
                 stream = new BufferedInputStream(url.OpenStream());
-                Java.IO.File ofile = new Java.IO.File(ln);
+                Java.IO.File ofile = new Java.IO.File(rutaArchivo);
                
                 output = new FileOutputStream(ofile);
               
@@ -132,7 +132,7 @@ namespace NorveLio
                 if (bCancelado == true)
                 {
                     pDialog.Dismiss();
-                    System.IO.File.Delete(ln);
+                    System.IO.File.Delete(rutaArchivo);
                     ((Activity)context).RunOnUiThread(() => Android.Widget.Toast.MakeText(context.ApplicationContext, "La Descarga fue Cancelada", ToastLength.Long).Show());
                 }
 
@@ -145,7 +145,7 @@ namespace NorveLio
                 output?.Close();
                 stream?.Close();
                 if (output != null)
-                    System.IO.File.Delete(ln);
+                    System.IO.File.Delete(rutaArchivo);
                 filepath = null;
             }
             return null;
@@ -158,22 +158,22 @@ namespace NorveLio
             var myarchivo=new Archivo();
             var sextension = Android.OS.Environment.ExternalStorageState;
 
-            string urlline = string.Empty;
+            string tipoAplicacion = string.Empty;
             
             myarchivo.Nomarchivo = filename;
-            urlline = myarchivo.TipoAplicacion();
+            tipoAplicacion = myarchivo.TipoAplicacion();
 
             Java.IO.File ofinal = new Java.IO.File(filepath);
             Android.Net.Uri uri = Android.Net.Uri.FromFile(ofinal);
             ofinal.SetReadable(true);
 
             Intent intent = new Intent(Intent.ActionView);
-            intent.SetDataAndType(uri, urlline);
+            intent.SetDataAndType(uri, tipoAplicacion);
             intent.SetFlags(ActivityFlags.ClearWhenTaskReset | ActivityFlags.NewTask);
                                  
 
             DownloadManager downloadmanager = DownloadManager.FromContext(Application.Context);
-            downloadmanager.AddCompletedDownload(filename, "DRANOTORMobile:" + filename, true, urlline, filepath, filesize, true);
+            downloadmanager.AddCompletedDownload(filename, "DRANOTORMobile:" + filename, true, tipoAplicacion, filepath, filesize, true);
                                         
             
 
@@ -189,7 +189,7 @@ namespace NorveLio
 
         }
 
-        private void bs(object sender, DialogClickEventArgs e)
+        private void Cancelar_Click(object sender, DialogClickEventArgs e)
         {
             this.OnCancelled();
         }

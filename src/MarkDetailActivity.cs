@@ -145,7 +145,7 @@ namespace NorveLio
             string CodigoCrypt = Hash.MD5Hash(codigousr + year + mes + dia);
 
             string url = Vars.s_URLWS + "/WSUBOAppMovilNotasDetalle";
-            var json = await FetchWeatherAsync(url, CodigoCrypt);
+            var json = await FetchNotasDetalleAsync(url, CodigoCrypt);
 
             RunOnUiThread(() =>
             {
@@ -211,7 +211,7 @@ namespace NorveLio
         /// <param name="url"></param>
         /// <param name="codigo"></param>
         /// <returns></returns>
-        private async Task<JsonValue> FetchWeatherAsync(string url, string codigo)
+        private async Task<JsonValue> FetchNotasDetalleAsync(string url, string codigo)
         {
 
             //WebService

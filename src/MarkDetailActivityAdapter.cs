@@ -82,16 +82,16 @@ namespace NorveLio
         int buscaimg(decimal nota)
         {
             int nimg = 0;
-            int aux = Resource.Mipmap.Mark25;
-            int nota0 = Resource.Mipmap.Mark4n;
+            int imgReprobada = Resource.Mipmap.Mark25;
+            int imgAprobada = Resource.Mipmap.Mark4n;
 
             if (nota < 4)
             {
-                nimg = aux;
+                nimg = imgReprobada;
             }
             else
             {
-                nimg = nota0;
+                nimg = imgAprobada;
             }
 
             return nimg;

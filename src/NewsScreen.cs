@@ -61,10 +61,10 @@ namespace NorveLio
                 var Resumen = l.resumen ?? "_";
 
                 var archivo = l.archivo;
-                var pfam = l.f_publicacion.ToUpper();
+                var publicacion = l.f_publicacion.ToUpper();
                 if (Resumen.Length >= 150)
                     Resumen = l.resumen.Substring(0, 150) + "...";
-                tableItems.Add(new TableItemsNewsTitles() { Titulo = Title, Resumen = Resumen, Autor = pfam , ImagenUri = archivo, IdContendo = l.idcontenido }) ;
+                tableItems.Add(new TableItemsNewsTitles() { Titulo = Title, Resumen = Resumen, Autor = publicacion , ImagenUri = archivo, IdContendo = l.idcontenido }) ;
              
             }
             listView.Adapter = new NewsScreenAdapter(this, tableItems);

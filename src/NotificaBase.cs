@@ -106,11 +106,11 @@ namespace NorveLio
                 return false;
             }
 
-            var nlprevio = nlpos + nlcambia;
+            var nldestino = nlpos + nlcambia;
 
             if (nlcambia == -1)
             {
-                System.Console.WriteLine("Izquierda" + nlprevio.ToString());
+                System.Console.WriteLine("Izquierda" + nldestino.ToString());
                 oToast = Toast.MakeText(this.ApplicationContext, "<< Notificación Anterior", ToastLength.Short);
                 oToast.Show();
                 this.OverridePendingTransition(Android.Resource.Animation.SlideInLeft, Android.Resource.Animation.SlideOutRight);
@@ -118,15 +118,13 @@ namespace NorveLio
 
             if (nlcambia == 1)
             {
-                System.Console.WriteLine("Derecha" + nlprevio.ToString());
+                System.Console.WriteLine("Derecha" + nldestino.ToString());
                 oToast = Toast.MakeText(this.ApplicationContext, "Notificación Siguiente >>", ToastLength.Short);
                 oToast.Show();
                 this.OverridePendingTransition(Android.Resource.Animation.SlideOutRight, Android.Resource.Animation.SlideInLeft);
             }
 
-            // The arguments are (target, current), although the overload's parameter names are the
-            // other way round.
-            CambiaNotificacion(nlprevio, nlpos);
+            CambiaNotificacion(nldestino, nlpos);
 
             return true;
 
@@ -162,14 +160,14 @@ namespace NorveLio
             onback();
         }
 
-        protected async void CambiaNotificacion(int nlpos, int nlprevio)
+        protected async void CambiaNotificacion(int nldestino, int nlactual)
         {
-            TableItemsNotifications t = lNotificaciones[nlpos];
+            TableItemsNotifications t = lNotificaciones[nldestino];
             string idCat = t.IdCategoria;
 
             Intent opt = new Intent();
 
-            TableItemsNotifications actual = lNotificaciones[nlprevio];
+            TableItemsNotifications actual = lNotificaciones[nlactual];
 
             // IdCategoria values "1" to "5" choose the screen; any other value starts nothing.
             switch (idCat)

@@ -409,18 +409,18 @@ namespace NorveLio
                     if (listnews.Count > 0)
                     {
             
-                        foreach (var aff in listnews)
+                        foreach (var noticia in listnews)
                         {
-                            string titulo = aff.titulo.ToUpper();
+                            string titulo = noticia.titulo.ToUpper();
                             // A null summary becomes "_" so the length check and the adapter never
                             // see null.
-                            string resumen = aff.resumen == null ? "_" : aff.resumen;
-                            string f = aff.f_publicacion.ToUpper();
+                            string resumen = noticia.resumen == null ? "_" : noticia.resumen;
+                            string f = noticia.f_publicacion.ToUpper();
                             // Summaries of 150 characters or more are cut to the first 150 plus
                             // "...", so a 200-character text shows as 153 characters.
                             if (resumen.Length >= 150)
                             {
-                                resumen = aff.resumen.Substring(0, 150) + "...";
+                                resumen = noticia.resumen.Substring(0, 150) + "...";
                             }
 
                             tableItems.Add(new TableItemsNewsTitles()
@@ -428,8 +428,8 @@ namespace NorveLio
                                 Titulo = titulo,
                                 Resumen = resumen,
                                 Autor = f,
-                                ImagenUri = aff.archivo,
-                                IdContendo = aff.idcontenido
+                                ImagenUri = noticia.archivo,
+                                IdContendo = noticia.idcontenido
 
                             });
 

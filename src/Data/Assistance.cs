@@ -81,11 +81,11 @@ namespace NorveLio.Data
             var _data = new List<Assistance>();
             using (var conn = new SQLiteConnection(_rutaBD))
             {
-                var _oCursos = from v in conn.Table<Assistance>() select v;
+                var _oAsistencias = from v in conn.Table<Assistance>() select v;
 
-                foreach (var _Cursos in _oCursos)
+                foreach (var _asistencia in _oAsistencias)
                 {
-                    _data.Add(_Cursos);
+                    _data.Add(_asistencia);
                 }
             }
             return _data;

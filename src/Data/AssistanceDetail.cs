@@ -73,8 +73,8 @@ namespace NorveLio.Data
             // the using block ends because TableQuery is read lazily.
             using (var con = new SQLiteConnection(_rutaBD))
             {
-                TableQuery<AssistanceDetail> utilities = con.Table<AssistanceDetail>();
-                foreach (var itlist in utilities)
+                TableQuery<AssistanceDetail> query = con.Table<AssistanceDetail>();
+                foreach (var itlist in query)
                 {
                     lista.Add(itlist);
                 }

@@ -80,13 +80,13 @@ namespace NorveLio.Data
 
             // The drop happens only after a non-null response, and every row then comes from this
             // one response; an empty list leaves the table without rows.
-            Exams utilities = new Exams();
+            Exams tablaExamenes = new Exams();
             //borra la tabla
-            utilities.DropTable();
+            tablaExamenes.DropTable();
 
             foreach (var tableitem in response)
             {
-                var outilmen = new Exams()
+                var filaExamen = new Exams()
                 {
                     fecha_exa = tableitem.fecha_exa,
                     fecha_exa_rep = tableitem.fecha_exa_rep,
@@ -101,7 +101,7 @@ namespace NorveLio.Data
                     nomperiodo = tableitem.nomperiodo
                 };
                 //inserta en la tabla los parámetros
-                utilities.Insert(outilmen);
+                tablaExamenes.Insert(filaExamen);
             }
             return null;
         }

@@ -73,9 +73,9 @@ namespace NorveLio.Data
                 return null;
             }
             // Its constructor creates the table if missing, so DropTable below always finds one.
-            Notas utilities = new Notas();
+            Notas tablaNotas = new Notas();
             //borra la tabla
-            utilities.DropTable();
+            tablaNotas.DropTable();
 
             var list = lista;
             foreach (var tableitem in list)
@@ -83,7 +83,7 @@ namespace NorveLio.Data
                 // Each new Notas() runs CreateTable, which is what recreates the dropped table
                 // before the first Insert. An empty list leaves it dropped until the next Notas is
                 // constructed.
-                var outil = new Notas()
+                var filaNota = new Notas()
                 {
                     codigo = tableitem.codigo.ToString(),
                     idcurso = tableitem.idcurso.ToString(),
@@ -96,7 +96,7 @@ namespace NorveLio.Data
                     versionapp = tableitem.versionapp
                 };
                 //inserta en la tabla los parámetros
-                utilities.Insert(outil);
+                tablaNotas.Insert(filaNota);
             }
             return null;
         }

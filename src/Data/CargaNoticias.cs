@@ -82,7 +82,7 @@ namespace NorveLio.Data
             news.DropTable();
             foreach (var Item in response)
             {
-                News utilities = new News()
+                News noticia = new News()
                 {
                     archivo = Item.ImagenUri,
                     autor = Item.Autor,
@@ -97,7 +97,7 @@ namespace NorveLio.Data
                     versionapp = Item.VersionApp
                 };
                 //inserta en la tabla los parámetros
-                news.Insert(utilities);
+                news.Insert(noticia);
             }
 
             //pone la noticia como ya cargada

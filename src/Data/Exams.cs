@@ -72,11 +72,11 @@ namespace NorveLio.Data
             var _data = new List<Exams>();
             using (var conn = new SQLiteConnection(_rutaBD))
             {
-                var _oAviso = from v in conn.Table<Exams>() where v.idcurso.Equals(_key) select v;
+                var _oExamenes = from v in conn.Table<Exams>() where v.idcurso.Equals(_key) select v;
 
-                foreach (var _aviso in _oAviso)
+                foreach (var _examen in _oExamenes)
                 {
-                    _data.Add(_aviso);
+                    _data.Add(_examen);
                 }
             }
             return _data;

@@ -66,11 +66,11 @@ namespace NorveLio.Data
             var _data = new List<News>();
             using (var conn = new SQLiteConnection(_rutaBD))
             {
-                var _oCursos = from v in conn.Table<News>() select v;
+                var _oNoticias = from v in conn.Table<News>() select v;
 
-                foreach (var _Cursos in _oCursos)
+                foreach (var _noticia in _oNoticias)
                 {
-                    _data.Add(_Cursos);
+                    _data.Add(_noticia);
                 }
             }
             return _data;
@@ -83,11 +83,11 @@ namespace NorveLio.Data
             var _data = new List<News>();
             using (var conn = new SQLiteConnection(_rutaBD))
             {
-                var _oAviso = from v in conn.Table<News>() where v.idcontenido.Equals(_key) select v;
+                var _oNoticias = from v in conn.Table<News>() where v.idcontenido.Equals(_key) select v;
 
-                foreach (var _aviso in _oAviso)
+                foreach (var _noticia in _oNoticias)
                 {
-                    _data.Add(_aviso);
+                    _data.Add(_noticia);
                 }
             }
             return _data;

@@ -112,8 +112,8 @@ namespace NorveLio.Data
             {
                 // The query runs lazily, so it is enumerated inside the using block while the
                 // connection is still open.
-                TableQuery<Notas> utilities = con.Table<Notas>();
-                foreach (var itlist in utilities)
+                TableQuery<Notas> query = con.Table<Notas>();
+                foreach (var itlist in query)
                 {
                     lista.Add(itlist);
                 }

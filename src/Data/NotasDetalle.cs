@@ -53,8 +53,8 @@ namespace NorveLio.Data
             using (var con = new SQLiteConnection(_rutaBD))
             {
                 // Enumerated inside the using block because the query is read lazily.
-                TableQuery<NotasDetalle> utilities = con.Table<NotasDetalle>();
-                foreach (var itlist in utilities)
+                TableQuery<NotasDetalle> query = con.Table<NotasDetalle>();
+                foreach (var itlist in query)
                 {
                     lista.Add(itlist);
                 }

@@ -93,23 +93,23 @@ namespace NorveLio.Models
             List<LoginItems> item = new List<LoginItems>();
             LoginItems idcode = new LoginItems();
             LoginItems vapp = new LoginItems();
-            LoginItems cc = new LoginItems();
-            LoginItems nn = new LoginItems();
-            LoginItems rr = new LoginItems();
-            LoginItems nna = new LoginItems();
+            LoginItems carrera = new LoginItems();
+            LoginItems nombre = new LoginItems();
+            LoginItems rut = new LoginItems();
+            LoginItems nalumno = new LoginItems();
 
             idcode.key = "codigo"; idcode.value = Codigo.ToString();
             item.Add(idcode);
             vapp.key = "versionapp"; vapp.value = Versionapp;
             item.Add(vapp);
-            cc.key = "carrera"; cc.value = Carrera;
-            item.Add(cc);
-            nn.key = "nombre"; nn.value = Nombre;
-            item.Add(nn);
-            rr.key = "rut"; rr.value = Rut;
-            item.Add(rr);
-            nna.key = "nalumno"; nna.value = Nalumno.ToString();
-            item.Add(nna);
+            carrera.key = "carrera"; carrera.value = Carrera;
+            item.Add(carrera);
+            nombre.key = "nombre"; nombre.value = Nombre;
+            item.Add(nombre);
+            rut.key = "rut"; rut.value = Rut;
+            item.Add(rut);
+            nalumno.key = "nalumno"; nalumno.value = Nalumno.ToString();
+            item.Add(nalumno);
             return JsonConvert.SerializeObject(item);
         }
     }

@@ -64,21 +64,21 @@ namespace NorveLio.Data.Tables
             var _data = new List<Notification>();
             using (var conn = new SQLiteConnection(_rutaBD))
             {
-                var _oAviso = from v in conn.Table<Notification>() where v.IdNotificacion.Equals(_key) select v;
+                var _oNotificaciones = from v in conn.Table<Notification>() where v.IdNotificacion.Equals(_key) select v;
 
-                foreach (var _aviso in _oAviso)
+                foreach (var _notificacion in _oNotificaciones)
                 {
-                    var oCat = new Notification();
-                    oCat.IdNotificacion = _aviso.IdNotificacion;
-                    oCat.IdCategoria = _aviso.IdCategoria;
-                    oCat.Categoria = _aviso.Categoria;
-                    oCat.CategoriaIdRef = _aviso.CategoriaIdRef;
-                    oCat.Titulo = _aviso.Titulo;
-                    oCat.Detalle = _aviso.Detalle;
-                    oCat.Descripcion = _aviso.Descripcion;
-                    oCat.Fecha = _aviso.Fecha;
-                    oCat.Estado = _aviso.Estado;
-                    _data.Add(oCat);
+                    var oNotificacion = new Notification();
+                    oNotificacion.IdNotificacion = _notificacion.IdNotificacion;
+                    oNotificacion.IdCategoria = _notificacion.IdCategoria;
+                    oNotificacion.Categoria = _notificacion.Categoria;
+                    oNotificacion.CategoriaIdRef = _notificacion.CategoriaIdRef;
+                    oNotificacion.Titulo = _notificacion.Titulo;
+                    oNotificacion.Detalle = _notificacion.Detalle;
+                    oNotificacion.Descripcion = _notificacion.Descripcion;
+                    oNotificacion.Fecha = _notificacion.Fecha;
+                    oNotificacion.Estado = _notificacion.Estado;
+                    _data.Add(oNotificacion);
                 }
             }
             return _data;
