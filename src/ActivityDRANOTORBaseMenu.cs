@@ -143,7 +143,7 @@ namespace NorveLio
                     break;
                 case Resource.Id.NavLogout:
                     var helper = new Plugin.KeyChain.KeyChainImplementation();
-                    bool isDeleted = helper.DeleteKey("mivera.ubl");
+                    helper.DeleteKey("mivera.ubl");
 
                     ((GlobalSesion)ApplicationContext).Noticiascargadas = false;
 

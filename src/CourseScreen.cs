@@ -90,7 +90,6 @@ namespace NorveLio
 
         protected void OnListItemClick(object sender, Android.Widget.AdapterView.ItemClickEventArgs e)
         {
-            var listView = sender as ListView;
             var t = tableItems[e.Position];
             Android.Widget.Toast.MakeText(this, t.Heading, Android.Widget.ToastLength.Short).Show();
             Console.WriteLine("Clicked on " + t.Heading);

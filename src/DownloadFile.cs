@@ -156,7 +156,6 @@ namespace NorveLio
         {
             var bytes = System.IO.File.ReadAllBytes(filepath);
             var myarchivo=new Archivo();
-            var sextension = Android.OS.Environment.ExternalStorageState;
 
             string tipoAplicacion = string.Empty;
             

@@ -104,7 +104,7 @@ namespace NorveLio
                     textPwd.Text = string.Empty;
                     textUser.Text = string.Empty;
                     var helper = new KeyChainImplementation();
-                    bool isDeleted = helper.DeleteKey("mivera.ubl");
+                    helper.DeleteKey("mivera.ubl");
                     NorveLio.Utils.Functions.LimpiaKeys();
                     return;
                 }
@@ -156,8 +156,6 @@ namespace NorveLio
         {
             if (checkrec.Checked)
             {
-                string tmpUsuSerial = UsuSerial;
-
                 string llave = "chkrec";                                                // Limpia Parámetros Locales
                 ConfigVars _cVars = new ConfigVars();
                 _cVars = _cVars.BuscaLlave(llave);
@@ -180,7 +178,7 @@ namespace NorveLio
                 llave = "loginobj";
                 _cVars = new ConfigVars();
                 _cVars.Llave = llave;
-                _cVars.Valor = tmpUsuSerial;
+                _cVars.Valor = UsuSerial;
                 _cVars.Insert(_cVars);
 
                 llave = "codigousr";
@@ -190,7 +188,7 @@ namespace NorveLio
                 _cVars.Insert(_cVars);
 
                 var helper = new KeyChainImplementation();
-                bool isSet = helper.SetKey("mivera.ubl", userCrypt);
+                helper.SetKey("mivera.ubl", userCrypt);
 
             }
             else
@@ -205,7 +203,7 @@ namespace NorveLio
                 _cVars.Delete(_cVars);
 
                 var helper= new KeyChainImplementation();
-                bool isDeleted = helper.DeleteKey("mivera.ubl");
+                helper.DeleteKey("mivera.ubl");
 
 
             }

@@ -71,8 +71,6 @@ namespace NorveLio
             NorveLio.Data.News news = new NorveLio.Data.News();
             // At least one result is needed; an empty list throws at index 0.
             List<NorveLio.Data.News> listanoticias = news.BuscaNoticia(idcontenido);
-            string prac = string.Empty;
-            string autr = string.Empty;
             string evento = string.Empty;
             Glide.With(this).Load(listanoticias[0].archivo).DiskCacheStrategy(DiskCacheStrategy.All).Into(newsImageView);
             var autor = listanoticias[0].autor.ToUpper() + " - " + listanoticias[0].f_publicacion.ToUpper();
@@ -90,9 +88,8 @@ namespace NorveLio
                 evento = "Noticia Click No Login" ;
             else
                 evento = "Noticia Click";
-            var name = evento;
             var prop = new Dictionary<string, string> { { "Titulo_Noticia", listanoticias[0].titulo } };
-            Analytics.TrackEvent(name, prop);
+            Analytics.TrackEvent(evento, prop);
 
         }
 

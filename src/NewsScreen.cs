@@ -52,7 +52,6 @@ namespace NorveLio
 
             NorveLio.Data.News notices = new NorveLio.Data.News();
             List<NorveLio.Data.News> listanoticias = notices.ListaNews();
-            string prac = string.Empty;
             foreach (NorveLio.Data.News l in listanoticias)
             {
                 var Title = l.titulo.ToUpper();
@@ -79,7 +78,6 @@ namespace NorveLio
         /// </summary>
         protected void OnListItemClick(object sender, Android.Widget.AdapterView.ItemClickEventArgs e)
         {
-            var listView = sender as ListView;
             var t = tableItems[e.Position];
 
             var noteActivity = new Intent(this, typeof(NewsDetailScreen));

@@ -41,7 +41,6 @@ namespace NorveLio
             MyNewImgViewHolder holder = null; 
 
             var item = items[position];
-            var img = items[position];
             View view = convertView;
             // A recycled view without a holder falls through and is replaced by a new one.
             if (view != null)
@@ -60,7 +59,7 @@ namespace NorveLio
 
             // Glide loads the image into the recycled ImageView on every bind; all versions are
             // cached on disk.
-            Glide.With(context).Load(img.ImagenUri).DiskCacheStrategy(DiskCacheStrategy.All).Into(holder.ImageNew);
+            Glide.With(context).Load(item.ImagenUri).DiskCacheStrategy(DiskCacheStrategy.All).Into(holder.ImageNew);
             holder.TextNewsTitle.Text = item.Titulo;
             holder.TextNewsShort.Text = item.Resumen;
             holder.TextNewsPublish.Text = item.Autor;

@@ -176,7 +176,6 @@ namespace NorveLio
         protected async void OnListItemClick(object sender, Android.Widget.AdapterView.ItemClickEventArgs e)
         {
 
-            var listView = sender as GridView;
             var t = tableItems[e.Position];
             // The saved file name is the uppercased, possibly truncated heading plus the raw type,
             // for example "APUNTES CLASE 1.pdf".

@@ -28,9 +28,6 @@ namespace NorveLio
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            TableItemsNotificaApuntes olApunte = new TableItemsNotificaApuntes();
-            LlamadasWS oLlamadasWS = new LlamadasWS(this.sUsuarioHash);
-
             SetContentView(Resource.Layout.ToolBar);
 
             var toolbar = FindViewById<Android.Support.V7.Widget.Toolbar>(Resource.Id.toolbar);
@@ -52,7 +49,7 @@ namespace NorveLio
             LinearLayout ll = (LinearLayout)LayoutInflater.Inflate(Resource.Layout.NotificaApuntesScreen, null);
             oView.AddView(ll);
 
-            olApunte = MuestraDatos();
+            TableItemsNotificaApuntes olApunte = MuestraDatos();
 
 
             if (olApunte != null)

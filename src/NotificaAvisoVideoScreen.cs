@@ -29,9 +29,6 @@ namespace NorveLio
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            TableItemsNotificaAvisoVideo ollistvideo = new TableItemsNotificaAvisoVideo();
-            LlamadasWS oLlamadasWS = new LlamadasWS(this.sUsuarioHash);
-
             SetContentView(Resource.Layout.ToolBar);
 
             var toolbar = FindViewById<Android.Support.V7.Widget.Toolbar>(Resource.Id.toolbar);
@@ -52,7 +49,7 @@ namespace NorveLio
             LinearLayout ll = (LinearLayout)LayoutInflater.Inflate(Resource.Layout.NotificaAvisoVideoScreen, null);
             oView.AddView(ll);
 
-            ollistvideo = MuestraDatos();
+            MuestraDatos();
         }
 
         public TableItemsNotificaAvisoVideo MuestraDatos()

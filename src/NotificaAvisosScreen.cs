@@ -24,11 +24,6 @@ namespace NorveLio
 		protected override void OnCreate (Bundle savedInstanceState) {
 
 			base.OnCreate (savedInstanceState);
-			// Built here but replaced by the result of MuestraDatos, which reads the intent and
-			// creates its own web-service caller.
-			TableItemsNotificaAvisos oAviso = new TableItemsNotificaAvisos ();
-			LlamadasWS oWs = new LlamadasWS (sUsuarioHash);
-
 			SetContentView (Resource.Layout.NotificaAvisosScreen);
 			// Pintar el fragmento de arriba
 			Android.Support.V7.Widget.Toolbar tool = FindViewById<Android.Support.V7.Widget.Toolbar> (Resource.Id.ToolBarXml);
@@ -50,7 +45,7 @@ namespace NorveLio
 			// The inflated layout must be attached before MuestraDatos, which looks up its fields
 			// through oView.
 			oView.AddView (LinearPrincipal);
-			oAviso = MuestraDatos ();
+			MuestraDatos ();
 		}
 		public TableItemsNotificaAvisos MuestraDatos(){
 			TableItemsNotificaAvisos oAviso = new TableItemsNotificaAvisos ();

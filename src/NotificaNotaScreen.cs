@@ -24,10 +24,6 @@ namespace NorveLio
 
 				base.OnCreate (savedInstanceState);
 
-				TableItemsNotificaNotas oNota = new TableItemsNotificaNotas ();
-				// This caller gets the hash before MuestraDatos reads it from the intent, so it is
-				// not used for the request.
-				LlamadasWS oWs = new LlamadasWS (sUsuarioHash);
 				// This screen reuses the notice layout and only swaps the inner content inflated
 				// below.
 				SetContentView (Resource.Layout.NotificaAvisosScreen);
@@ -48,7 +44,7 @@ namespace NorveLio
 				SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.flecha);
 				LinearLayout LinearPrincipal = (LinearLayout) LayoutInflater.Inflate (Resource.Layout.NotificaNotasScreenAdapter, null);			
 				oView.AddView (LinearPrincipal);
-				oNota = MuestraDatos ();
+				MuestraDatos ();
 			}
 			public TableItemsNotificaNotas MuestraDatos(){
 				TableItemsNotificaNotas oNota = new TableItemsNotificaNotas ();

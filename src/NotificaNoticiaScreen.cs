@@ -29,8 +29,6 @@ namespace NorveLio
 			base.OnCreate (savedInstanceState);
 			// Kept for Glide, which ties the image request to this activity's lifecycle.
 			context = this;
-			TableItemsNotificaNoticias oNoticia = new TableItemsNotificaNoticias ();
-			LlamadasWS oWs = new LlamadasWS (sUsuarioHash);
 			// No SetContentView or toolbar setup is done here, so these lookups rely on the base
 			// class having set the layout and action bar.
 			FindViewById<TextView> (Resource.Id.txtEmail).Text = "NOTIFICACIÓN: NUEVA NOTICIA";
@@ -45,7 +43,7 @@ namespace NorveLio
 			SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.flecha);
 			LinearLayout LinearPrincipal = (LinearLayout) LayoutInflater.Inflate (Resource.Layout.NotificaNoticiasScreenAdapter, null);			
 			oView.AddView (LinearPrincipal);
-			oNoticia = MuestraDatos ();
+			MuestraDatos ();
 		}
 		public TableItemsNotificaNoticias MuestraDatos(){
 			TableItemsNotificaNoticias oNoticia= new TableItemsNotificaNoticias ();

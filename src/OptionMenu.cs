@@ -127,7 +127,6 @@ namespace NorveLio
 
             txtname.Text = nombre;
             txtcarrera.Text = carrera;
-            string versionapp = Vars.AppVersion;
 
             string VersionAppStore = ((GlobalSesion)ApplicationContext).Version.ToString();
 
@@ -404,7 +403,6 @@ namespace NorveLio
             News news = new News();
             List<News> listnews = news.ListaNews();
             tableItems.Clear();
-            string t1= string.Empty;
                 
                     if (listnews.Count > 0)
                     {

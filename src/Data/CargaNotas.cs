@@ -77,8 +77,7 @@ namespace NorveLio.Data
             //borra la tabla
             tablaNotas.DropTable();
 
-            var list = lista;
-            foreach (var tableitem in list)
+            foreach (var tableitem in lista)
             {
                 // Each new Notas() runs CreateTable, which is what recreates the dropped table
                 // before the first Insert. An empty list leaves it dropped until the next Notas is

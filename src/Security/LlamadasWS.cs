@@ -77,9 +77,6 @@ namespace NorveLio.Security
 
         public TableItemsNotificaAvisos AvisoSelId(string slIdAviso)
         {
-
-            DataContractJsonSerializerSettings settings = new DataContractJsonSerializerSettings();
-
             FormUrlEncodedContent postData = new FormUrlEncodedContent(new[] {
                         new KeyValuePair<string, string>("codigo", sUsuarioHash),
                         new KeyValuePair<string, string>("idnotificacion", slIdAviso)
@@ -104,9 +101,6 @@ namespace NorveLio.Security
 
         public TableItemsNotificaAvisoVideo AvisoVideoSelId(string slIdAvisoVideo)
         {
-
-            DataContractJsonSerializerSettings settings = new DataContractJsonSerializerSettings();
-
             FormUrlEncodedContent postData = new FormUrlEncodedContent(new[] {
                         new KeyValuePair<string, string>("codigo", sUsuarioHash),
                         new KeyValuePair<string, string>("idAvisoVidSel", slIdAvisoVideo)
@@ -131,9 +125,6 @@ namespace NorveLio.Security
 
         public TableItemsNotificaApuntes ApunteSelId(string slIdApunte)
         {
-        
-            DataContractJsonSerializerSettings settings = new DataContractJsonSerializerSettings();
-
             FormUrlEncodedContent postData = new FormUrlEncodedContent(new[] {
                         new KeyValuePair<string, string>("codigo", sUsuarioHash),
                         new KeyValuePair<string, string>("idapunte", slIdApunte)
@@ -158,9 +149,6 @@ namespace NorveLio.Security
 
         public TableItemsNotificaNotas NotaSelId(string slIdNota)
         {
-      
-            DataContractJsonSerializerSettings settings = new DataContractJsonSerializerSettings();
-
             FormUrlEncodedContent postData = new FormUrlEncodedContent(new[] {
                         new KeyValuePair<string, string>("codigo", sUsuarioHash),
                         new KeyValuePair<string, string>("idnota", slIdNota)
@@ -185,9 +173,6 @@ namespace NorveLio.Security
 
         public TableItemNotificacionesLeer NotificacionesNoLeidas()
         {
-
-            DataContractJsonSerializerSettings settings = new DataContractJsonSerializerSettings();
-
             FormUrlEncodedContent postData = new FormUrlEncodedContent(new[] {
                         new KeyValuePair<string, string>("codigo", sUsuarioHash)
                 });
@@ -344,7 +329,7 @@ namespace NorveLio.Security
                 DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(List<TableItemMark>), settings);
                 var streamApunte = new MemoryStream(Encoding.UTF8.GetBytes(jsonString));
                 List<TableItemMark> oNotas = (List<TableItemMark>)serializer.ReadObject(streamApunte);
-                if (oNotas.Count < 1 || oNotas.Count < 1)
+                if (oNotas.Count < 1)
                     return null;
                 return oNotas;
             }
@@ -429,9 +414,8 @@ namespace NorveLio.Security
                     return null;
                 return aNoticias;
                 }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string sMessage = ex.Message.ToString();
                 return null;
             }
 
@@ -444,14 +428,12 @@ namespace NorveLio.Security
             
             try
             {
-                var cts = new System.Threading.CancellationTokenSource();
                 HttpResponseMessage response = client.PostAsync(sURL,oParam).Result;
                 string jsonString = response.Content.ReadAsStringAsync().Result;
                 return jsonString;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                ex.Message.ToString();
                 throw;
             }
         }
