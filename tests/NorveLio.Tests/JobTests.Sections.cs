@@ -1,4 +1,4 @@
-// Job tests, part 2: the main menu's floating-menu sections, signed in as Ana (seed: stubs/CampusWS/seed/seed.json).
+// Job tests: the main menu's floating-menu sections, signed in as Ana (seed: stubs/CampusWS/seed/seed.json).
 using System.Globalization;
 using System.Text.Json;
 using Xunit;

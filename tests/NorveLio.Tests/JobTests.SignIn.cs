@@ -1,4 +1,4 @@
-// Job tests, part 1: launching, the welcome screen, signing in and out, the drawer.
+// Job tests: launching, the welcome screen, signing in and out, the drawer.
 // Each test drives the app on the device (TestApp) and checks the screen it prints.
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Rule tests: the rules, branches and error paths the jobs rest on (issue 9), each read from the app's code.
+// Rule tests: the rules, branches and error paths the jobs rest on, each read from the app's code.
 using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
