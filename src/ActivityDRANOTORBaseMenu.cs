@@ -75,7 +75,7 @@ namespace NorveLio
 
                 linearLayNotificacion.Touch += (sender, e) =>
                 {
-                    bool hendled = true;
+                    bool handled = true;
 
                     switch (e.Event.Action)
                     {
@@ -83,7 +83,7 @@ namespace NorveLio
                             ((LinearLayout)sender).SetBackgroundResource(Resource.Drawable.backgroundline);
                             _lastTouchX = e.Event.GetX();
                             _lastTouchY = e.Event.GetY();
-                            hendled = false;
+                            handled = false;
                             break;
                         case MotionEventActions.Up:
                             ((LinearLayout)sender).SetBackgroundResource(Resource.Drawable.backgroundlineclr);
@@ -91,14 +91,14 @@ namespace NorveLio
                             Console.WriteLine("X={0}", (_lastTouchX - e.Event.GetX()).ToString());
                             Console.WriteLine("Y={0}", (_lastTouchY - e.Event.GetY()).ToString());
                             if ((_lastTouchX - e.Event.GetX()) < 20 && (_lastTouchY - e.Event.GetY()) < 20)
-                                hendled = false;
+                                handled = false;
 
                             _lastTouchX = 0;
                             _lastTouchY = 0;
                             break;
                     }
 
-                    e.Handled = hendled;
+                    e.Handled = handled;
                 };
             }
 

@@ -97,9 +97,9 @@ namespace NorveLio
                 conexion.Connect();
 
 
-                long lenghtOfFile = conexion.ContentLength;
+                long lengthOfFile = conexion.ContentLength;
                 filepath = rutaArchivo;
-                filesize = lenghtOfFile;
+                filesize = lengthOfFile;
 
                 stream = new BufferedInputStream(url.OpenStream());
                 Java.IO.File ofile = new Java.IO.File(rutaArchivo);
@@ -117,10 +117,10 @@ namespace NorveLio
 
                     total += count;
                    
-                    this.PublishProgress(((int)((total * 100) / lenghtOfFile)).ToString(), ((total / 1024).ToString()+"KB de "+(lenghtOfFile/1024).ToString()+" KB"));
+                    this.PublishProgress(((int)((total * 100) / lengthOfFile)).ToString(), ((total / 1024).ToString()+"KB de "+(lengthOfFile/1024).ToString()+" KB"));
 
                     output.Write(data, 0, count);
-                    System.Console.WriteLine("Data:{0}, Largo total:{1}, %{2}", total, lenghtOfFile, (((total * 100) / lenghtOfFile)));
+                    System.Console.WriteLine("Data:{0}, Largo total:{1}, %{2}", total, lengthOfFile, (((total * 100) / lengthOfFile)));
 
                 }
 

@@ -256,9 +256,9 @@ namespace NorveLio
         /// </summary>
         protected override void OnResume()
         {
-            Notificaciones num = new Notificaciones(this);
-            notif = num.Numnotificaciones.ToString();
-            textnotificaciones.Text = num.Numnotificaciones.ToString();
+            Notificaciones oNotificaciones = new Notificaciones(this);
+            notif = oNotificaciones.Numnotificaciones.ToString();
+            textnotificaciones.Text = oNotificaciones.Numnotificaciones.ToString();
 
 
             base.OnResume();

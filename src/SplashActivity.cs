@@ -31,13 +31,13 @@ namespace NorveLio
             base.OnResume();
             // Startup runs off the UI thread because it makes web service calls, and it starts
             // again on every resume.
-            System.Threading.Tasks.Task startupWork = new System.Threading.Tasks.Task(() => { SimulateStartup(); });
+            System.Threading.Tasks.Task startupWork = new System.Threading.Tasks.Task(() => { Startup(); });
             startupWork.Start();
         }
 
        
 
-        void SimulateStartup()
+        void Startup()
         {
             ConfigVars varflgrec = new ConfigVars();
             varflgrec = varflgrec.BuscaLlave("chkrec");
@@ -64,12 +64,12 @@ namespace NorveLio
                 string codigousrhash = hash.HashUser(codigousrstr);
                 // Only the web service gets the hashed code; the session and the menu intent get
                 // the stored code as read.
-                LlamadasWS l = new LlamadasWS(codigousrhash);
+                LlamadasWS oWS = new LlamadasWS(codigousrhash);
                 try {                
-                    CantidadNotificaciones numnotifobject= l.CantidadNotificaciones();
+                    CantidadNotificaciones numnotifobject= oWS.CantidadNotificaciones();
                     //seteando los mensajes no leidos del menu
-                    Notificaciones not = new Notificaciones(this);
-                    not.Numnotificaciones=(int)numnotifobject.Cantidad;
+                    Notificaciones oNotificaciones = new Notificaciones(this);
+                    oNotificaciones.Numnotificaciones=(int)numnotifobject.Cantidad;
                     // The cast requires the app's Application class to be GlobalSesion.
                     GlobalSesion globalSesion = (GlobalSesion)ApplicationContext;
                     globalSesion.Version=numnotifobject.Versionapp;
